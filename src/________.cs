@@ -1,6 +1,5 @@
 using GTA;
 using GTA.Forms;
-using GTA.Native;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
