@@ -647,6 +647,8 @@ namespace _ItemListForm {
                 else
                 {
                     ItemList[SelectedIndex - _FixedTopItemList.Count + _SelectedPage * _AdjustedMaxItemCount] = value;
+                    // 選択中の行の表示も変更
+                    _ItemListBox.SelectedItem.DisplayText = value;
 
                 }
             }

@@ -27,7 +27,7 @@ namespace GTA.Forms {
             DisplayText = displayText;
         }
 
-        public string DisplayText { get; private set; }
+        public string DisplayText { get; set; }
     }
 
     public class ListItemCollection : List<ListItem> {

@@ -157,6 +157,16 @@ namespace ItemListFormTests {
         }
 
         [Fact]
+        public void ReplacingTheSelectedItemShowsInItsRow() {
+            var form = Open(21);
+            form.SelectedPage = 1;
+            form.SelectedIndex = 8;                                 // I19
+            form.SelectedItemOfItemList = "RENAMED";
+            Assert.Equal("RENAMED", form.SelectedItemOfItemList);
+            Assert.Equal("RENAMED", form.ItemListBox.Items[8].DisplayText);
+        }
+
+        [Fact]
         public void ManageReportsKeysOnlyInTheTickTheyGoDown() {
             var form = new ItemListForm();
             form.ItemList.Add("I0");
