@@ -446,6 +446,13 @@ namespace _ItemListForm {
             // 毎ページの最大アイテム数は 総アイテム数 / 総ページ数 を Math.Ceiling で小数部分を切り上げ
             _AdjustedMaxItemCount = (int)Math.Ceiling((double)_ItemList.Count / _PageCount);
 
+            // 調節しないなら毎ページ _MaxItemCount 個のアイテム
+            if (!_AdjustMaxItemCount)
+            {
+                _PageCount = (_ItemList.Count - 1) / _MaxItemCount + 1;
+                _AdjustedMaxItemCount = _MaxItemCount;
+            }
+
             SelectedPage = 0;                                                           //  ページを戻す
 
             // コントロールの大きさを設定

@@ -86,6 +86,14 @@ namespace ItemListFormTests {
         }
 
         [Fact]
+        public void WithoutAdjustingEveryPageHoldsMaxItemCountRows() {
+            var form = Open(20, f => f.AdjustMaxItemCount = false);
+            Assert.Equal(Items(0, 15), Rows(form));
+            form.SelectedPage = 1;
+            Assert.Equal(Items(15, 5).Concat(Enumerable.Repeat("", 10)), Rows(form));
+        }
+
+        [Fact]
         public void PageKeysAndButtonsTurnPagesAndWrap() {
             var form = Open(21, f => f.ShowNumberOfPage = true);    // 2 pages of 11
             Tick(form, Keys.S);
