@@ -21,10 +21,12 @@ namespace Example {
                 string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 Game.PressedKeys.Clear();
                 int row;
-                if (words.Length == 2 && words[0] == "click" && int.TryParse(words[1], out row)) {
-                    form.ItemListBox.Click(row, MouseButtons.Left);
-                } else if (words.Length == 2 && words[0] == "click") {
-                    form.Controls.OfType<GTA.Forms.Button>().First(button => button.Text == words[1]).Click(MouseButtons.Left);
+                if (words.Length == 2 && words[0] == "click") {
+                    if (int.TryParse(words[1], out row)) {
+                        form.ItemListBox.Click(row, MouseButtons.Left);
+                    } else {
+                        form.Controls.OfType<GTA.Forms.Button>().First(button => button.Text == words[1]).Click(MouseButtons.Left);
+                    }
                 } else {
                     foreach (string word in words) {
                         Game.PressedKeys.Add((Keys)Enum.Parse(typeof(Keys), word, true));
