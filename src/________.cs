@@ -230,6 +230,11 @@ namespace _ItemListForm {
                 while (_ItemListBox.SelectedItem.DisplayText == "")
                 {
                     _ItemListBox.SelectedIndex += offset;
+                    // 選択可能な行を超えていたら SelectedIndexの値は0になる
+                    if (_ItemListBox.SelectedIndex > adjustIndex)
+                    {
+                        _ItemListBox.SelectedIndex = 0;
+                    }
                 }
                 // _BeforeSelectedIndexとSelectedIndex値が違うとき
                 if (_BeforeSelectedIndex != SelectedIndex)

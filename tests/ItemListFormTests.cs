@@ -135,6 +135,11 @@ namespace ItemListFormTests {
             Assert.Equal(6, form.SelectedIndex);
             Assert.True(form.SelectedIndexChange);
             Assert.True(form.DecisionKeyPress);
+
+            form = Open(21);
+            form.SelectedPage = 1;                                  // I11..I20, "" and no row below
+            form.ItemListBox.Click(10, MouseButtons.Left);          // the blank row: on, wrapping
+            Assert.Equal(0, form.SelectedIndex);
         }
 
         [Fact]
